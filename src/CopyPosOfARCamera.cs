@@ -57,6 +57,8 @@ public class CopyPosOfARCamera : MonoBehaviour
     private void Start()
     {
         cam = GetComponent<Camera>();
+        if (cameraTransform != null)
+            targetCam = cameraTransform.GetComponent<Camera>();
     }
 
     void Update()
@@ -65,7 +67,6 @@ public class CopyPosOfARCamera : MonoBehaviour
         if (CameraTransform == null)
             return;
 
-        // Stays null when the transform is set in the Inspector, leaving aspect uncopied.
         if (targetCam != null)
             cam.aspect = targetCam.aspect;
         transform.position = CameraTransform.position;

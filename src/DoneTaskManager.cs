@@ -33,7 +33,7 @@ public class DoneTaskManager : MonoBehaviour
 
     string GetDescription(string name)
     {
-        string description = nameDescriptionPairs.Find(x => x.name == name).description;
+        string description = nameDescriptionPairs.Find(x => x.name == name)?.description;
         // Characters without their own description get the default message.
         if (description == null)
         {

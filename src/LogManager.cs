@@ -33,7 +33,7 @@ public static class LogManager
 
 	public static void Log(string data)
 	{
-		Clear();
+		log = data;
 	}
 
 	public static void Clear()

@@ -1,0 +1,10 @@
+/// <summary>
+/// Indices into CharacterDataManager.characters, which follows this order.
+/// </summary>
+public enum CharacterNames
+{
+	Je,
+	Emma,
+	Gaz,
+	Tim
+}

@@ -1,0 +1,5 @@
+public enum PrefabLoadType
+{
+	Resources,
+	AssetBundle
+}

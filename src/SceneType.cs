@@ -1,0 +1,9 @@
+public enum SceneType
+{
+	Usual,
+	Prize,
+	Sticker,
+	Custom,
+	Secret,
+	SyrirelAd
+}
