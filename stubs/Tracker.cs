@@ -20,17 +20,19 @@ namespace Vuforia
 
 		protected virtual void OnTrackingFound()
 		{
-			foreach (Renderer renderer in GetComponentsInChildren<Renderer>())
-			{
-				renderer.enabled = true;
-			}
+			ShowRenderers(true);
 		}
 
 		protected virtual void OnTrackingLost()
 		{
+			ShowRenderers(false);
+		}
+
+		void ShowRenderers(bool show)
+		{
 			foreach (Renderer renderer in GetComponentsInChildren<Renderer>())
 			{
-				renderer.enabled = false;
+				renderer.enabled = show;
 			}
 		}
 	}
