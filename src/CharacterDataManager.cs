@@ -119,8 +119,6 @@ public class CharacterDataManager : MonoBehaviour
 	{
 		SaveData saveData = new SaveData();
 
-		metrics.StickerButtonCount = 22;
-
 		// The characters array must be ordered to match the CharacterNames values used as indices.
 		saveData.jeGamesCompleted = characters[(int) CharacterNames.Je].gamesCompleted;
 		saveData.CloneProgress(characters[(int) CharacterNames.Je].levelProgress, saveData.jeLevelProgress);

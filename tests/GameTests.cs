@@ -28,6 +28,7 @@ public class GameTests
 		Je.BanMarker("Marker1");
 		CharacterDataManager.metrics.ShareCount = 3;
 		CharacterDataManager.metrics.CommonScan = 4;
+		CharacterDataManager.metrics.StickerButtonCount = 5;
 		game.data.Save();
 
 		Game loaded = new Game(Application.persistentDataPath);
@@ -36,7 +37,7 @@ public class GameTests
 		Assert.True(je.levelProgress[1].isFinishMiniGame && je.levelProgress[1].isFinishARScene);
 		Assert.False(je.levelProgress[0].isFinishARScene);
 		Assert.Equal("Marker1", Assert.Single(je.bannedMarkers).name);
-		Assert.Equal(new[] { 3, 4, 22 }, new[] { CharacterDataManager.metrics.ShareCount, CharacterDataManager.metrics.CommonScan, CharacterDataManager.metrics.StickerButtonCount });
+		Assert.Equal(new[] { 3, 4, 5 }, new[] { CharacterDataManager.metrics.ShareCount, CharacterDataManager.metrics.CommonScan, CharacterDataManager.metrics.StickerButtonCount });
 
 		loaded.data.ClearSaveData();
 		Assert.False(File.Exists(loaded.data.saveFilePath));
