@@ -85,8 +85,8 @@ public class CompleteARScene : MonoBehaviour
 	{
 		// The marker is banned and the scene marked complete before Save, so both are written to
 		// disk.
-		if (LocalARScenesController.instance.lastMarckerName != null && LocalARScenesController.instance.lastMarckerName != String.Empty) {
-			LocalARScenesController.instance.CurrentCharacter.BanMarker(LocalARScenesController.instance.lastMarckerName);
+		if (LocalARScenesController.instance.lastMarkerName != null && LocalARScenesController.instance.lastMarkerName != String.Empty) {
+			LocalARScenesController.instance.CurrentCharacter.BanMarker(LocalARScenesController.instance.lastMarkerName);
 		}
 
 		LocalARScenesController.instance.CurrentCharacter.CompleteARScene(LocalARScenesController.instance.Level.ARSceneName);
@@ -97,7 +97,7 @@ public class CompleteARScene : MonoBehaviour
 		{
 			AddMetricClip();
 		}
-		LocalARScenesController.instance.TryToShowMinigameButtton();
+		LocalARScenesController.instance.TryToShowMinigameButton();
 	}
 
 	public void TrophyOnBonusLevel()
@@ -125,7 +125,7 @@ public class CompleteARScene : MonoBehaviour
 			LocalARScenesController.instance.CurrentARTrackableEventHandler.CreateCurrentScenePrefab();
 			Debug.Log("ANIMATION RESTART");
 		});
-		QueueActions.Enque(dg);
+		QueueActions.Enqueue(dg);
 	}
 
 	void AddMetricClip()

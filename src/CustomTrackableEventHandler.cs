@@ -16,7 +16,7 @@ public class CustomTrackableEventHandler : DefaultTrackableEventHandler
 	protected override void OnTrackingFound()
 	{
 		LocalARScenesController.instance.CurrentARTrackableEventHandler = this;
-		LocalARScenesController.instance.lastMarckerName = name;
+		LocalARScenesController.instance.lastMarkerName = name;
 		if (sceneGameObject == null)
 		{
 			CreateCurrentScenePrefab();

@@ -21,7 +21,7 @@ public class InfoElementCtrl : MonoBehaviour {
     private void Start() {
         // Needs an InfoElementToggleEvent on this object or a parent.
         infoElementToggleEvent = GetComponentInParent<InfoElementToggleEvent>();
-        infoElementToggleEvent.CurrentElementChanged.AddListener(OnElementChangedEventHabdler);
+        infoElementToggleEvent.CurrentElementChanged.AddListener(OnElementChangedEventHandler);
     }
 
     public void Switch() {
@@ -50,8 +50,8 @@ public class InfoElementCtrl : MonoBehaviour {
         Animator.SetBool("Active", false);
     }
 
-    private void OnElementChangedEventHabdler(InfoElementCtrl arg0) {
-        if (arg0 == this) {
+    private void OnElementChangedEventHandler(InfoElementCtrl element) {
+        if (element == this) {
             Show();
         } else {
             Hide();

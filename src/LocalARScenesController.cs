@@ -7,7 +7,7 @@ public class LocalARScenesController : MonoBehaviour
 
 	public GameObject minigameButton;
 	[System.NonSerialized]
-	public string lastMarckerName;
+	public string lastMarkerName;
 	/// <summary>
 	/// The handler of the marker found last.
 	/// </summary>
@@ -44,7 +44,7 @@ public class LocalARScenesController : MonoBehaviour
 		instance = this;
 	}
 
-	public void TryToShowMinigameButtton()
+	public void TryToShowMinigameButton()
 	{
 		if (!Level.ignoreMinigame && !Level.isFinishMiniGame)
 		{

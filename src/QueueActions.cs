@@ -9,7 +9,7 @@ public class QueueActions : MonoBehaviour
 {
 	static readonly Queue<Action> actions = new Queue<Action>();
 
-	public static void Enque(Action action)
+	public static void Enqueue(Action action)
 	{
 		actions.Enqueue(action);
 	}

@@ -130,7 +130,7 @@ public class GameTests
 		game.markers["Marker2"].ReportTracking(true);
 		GameObject scene = game.markers["Marker2"].sceneGameObject;
 		Assert.Same(game.markers["Marker2"], game.ar.CurrentARTrackableEventHandler);
-		Assert.Equal("Marker2", game.ar.lastMarckerName);
+		Assert.Equal("Marker2", game.ar.lastMarkerName);
 		Assert.Equal("JeScene0(Clone)", scene.name);
 		Assert.True(game.sceneRenderer.enabled);
 
