@@ -90,7 +90,7 @@ public class CharacterDataManager : MonoBehaviour
 	public CharacterData GetCharacter(string name)
 	{
 		// Matches either name or NAME; returns null when no character matches.
-		return ((IEnumerable<CharacterData>) characters).ToList().Find(x => x.name == name || x.NAME == name);
+		return characters.ToList().Find(x => x.name == name || x.NAME == name);
 	}
 
 	void Awake()

@@ -93,7 +93,7 @@ public class CompleteARScene : MonoBehaviour
 		CharacterDataManager.instance.Save();
 		// isFirstCycleCompleted is set by RestartAnim, so a clip is counted only for the first
 		// play-through after Start.
-		if (!(isFirstCycleCompleted))
+		if (!isFirstCycleCompleted)
 		{
 			AddMetricClip();
 		}
@@ -102,7 +102,7 @@ public class CompleteARScene : MonoBehaviour
 
 	public void TrophyOnBonusLevel()
 	{
-		if (!(isFirstCycleCompleted))
+		if (!isFirstCycleCompleted)
 		{
 			AddMetricClip();
 		}
@@ -113,7 +113,7 @@ public class CompleteARScene : MonoBehaviour
 		// Set immediately while the rebuild itself is queued; the handler is checked again when
 		// the action runs.
 		isFirstCycleCompleted = true;
-		Action dg = (() =>
+		QueueActions.Enqueue(() =>
 		{
 			if (LocalARScenesController.instance.CurrentARTrackableEventHandler == null)
 			{
@@ -125,7 +125,6 @@ public class CompleteARScene : MonoBehaviour
 			LocalARScenesController.instance.CurrentARTrackableEventHandler.CreateCurrentScenePrefab();
 			Debug.Log("ANIMATION RESTART");
 		});
-		QueueActions.Enqueue(dg);
 	}
 
 	void AddMetricClip()

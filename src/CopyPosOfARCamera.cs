@@ -23,7 +23,7 @@ public class CopyPosOfARCamera : MonoBehaviour
                 if (ARCamera != null)
                 {
                     targetCam = ARCamera.GetComponent<Camera>();
-                    cameraTransform = ARCamera.GetComponent<Transform>();
+                    cameraTransform = ARCamera.transform;
                 }
             }
 
@@ -31,8 +31,8 @@ public class CopyPosOfARCamera : MonoBehaviour
             {
                 if (Camera.main != null)
                 {
-                    targetCam = Camera.main.GetComponent<Camera>();
-                    cameraTransform = Camera.main.GetComponent<Transform>();
+                    targetCam = Camera.main;
+                    cameraTransform = Camera.main.transform;
                 }
             }
 
@@ -46,8 +46,8 @@ public class CopyPosOfARCamera : MonoBehaviour
                 }
                 else
                 {
-                    targetCam = camera.GetComponent<Camera>();
-                    cameraTransform = camera.GetComponent<Transform>();
+                    targetCam = camera;
+                    cameraTransform = camera.transform;
                 }
             }
             return cameraTransform;
